@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using TMPro;
 using UnityEngine;
@@ -82,5 +84,26 @@ public class EventAndDialogTests
         Assert.Equal(1, yes);
         Assert.False(manager.CanvasHolder.activeSelf);
         Assert.False(manager.IsDialogActive);
+    }
+
+    [Fact]
+    public void NotificationsReachTheirObserversAndSurviveRemovalDuringAPost()
+    {
+        object a = new object(), b = new object();
+        var heard = new List<string>();
+        Action<object, object> onlyA = (sender, e) => heard.Add("a:" + e), any = null;
+        any = (sender, e) =>
+        {
+            heard.Add("any:" + e);
+            this.RemoveObserver(any, "N");
+        };
+        this.AddObserver(onlyA, "N", a);
+        this.AddObserver(any, "N");
+        a.PostNotification("N", 1);
+        b.PostNotification("N", 2);
+        a.PostNotification("N", 3);
+        this.RemoveObserver(onlyA, "N", a);
+        a.PostNotification("N", 4);
+        Assert.Equal(new[] { "a:1", "any:1", "a:3" }, heard);
     }
 }
