@@ -35,6 +35,8 @@ public class ZombieDamage : MonoBehaviour
     }
 
     public void TakeDamage(float damageAmount){
+        // Several bullets can hit in one step; a zombie already killed is counted dead only once.
+        if(HP <= 0) return;
         HP -= damageAmount;
         if(HP <= 0){
             creator.DeathNotification();

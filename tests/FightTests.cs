@@ -30,7 +30,9 @@ public class FightTests
             var lane = waves.Lanes.Single(l => l.JanelaDaLinha == zombie.GetComponent<ZombieMove>().Window);
             Assert.True(lane.SpawnArea.OverlapPoint(zombie.transform.position));
         }
-        zombies[0].GetComponent<ZombieDamage>().TakeDamage(1000);
+        var first = zombies[0].GetComponent<ZombieDamage>();
+        first.TakeDamage(1000);
+        first.TakeDamage(1000);
         zombies[1].GetComponent<ZombieDamage>().TakeDamage(1000);
         Host.Run("wait 0.2");
         Assert.Equal((0, 0), (roundOver, ended));
