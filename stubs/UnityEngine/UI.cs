@@ -26,7 +26,6 @@ namespace TMPro
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     [Serializable]
     public class UnityEvent
@@ -37,12 +36,7 @@ namespace UnityEngine.Events
     }
 
     [Serializable]
-    public class UnityEvent<T0>
-    {
-        readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
-        public void AddListener(UnityAction<T0> call) => calls.Add(call);
-        public void Invoke(T0 arg0) { foreach (var call in calls.ToList()) call(arg0); }
-    }
+    public class UnityEvent<T0> { }
 }
 
 namespace UnityEngine.SceneManagement
