@@ -59,7 +59,8 @@ namespace UnityEngine
         internal static void Step(float dt)
         {
             var colliders = Colliders();
-            var walls = colliders.Where(c => !c.isTrigger && !HasBody(c)).ToList();
+            var bodied = colliders.Where(HasBody).ToHashSet();
+            var walls = colliders.Where(c => !c.isTrigger && !bodied.Contains(c)).ToList();
             foreach (var body in Engine.Live().Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Rigidbody2D>()).ToList())
             {
                 var move = (Vector3)(body.velocity * dt);
@@ -73,12 +74,12 @@ namespace UnityEngine
                     if (!walls.Any(w => !inside.Contains(w) && solids.Any(s => s.Overlaps(w)))) break;
                 }
             }
-            var now = new List<(Collider2D, Collider2D)>();
+            var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
-                    if (a.gameObject != b.gameObject && (a.isTrigger || b.isTrigger) && (HasBody(a) || HasBody(b)) && a.Overlaps(b))
+                    if (a.gameObject != b.gameObject && (a.isTrigger || b.isTrigger) && (bodied.Contains(a) || bodied.Contains(b)) && a.Overlaps(b))
                         now.Add((a, b));
                 }
             var ended = contacts.Where(p => !now.Contains(p)).ToList();
