@@ -56,13 +56,13 @@ public class DialogManager : MonoBehaviour
             }else{
                 
                 
-            // The answer runs before the dialog closes, so a dialog started from the handler is
-            // closed at once by DeativateDialog.
-            if (CurrentDialog.onYesAnswer != null)
-            {
-                CurrentDialog.onYesAnswer.Invoke();               
-            }
+            // The dialog closes before its answer runs, so a dialog started from the handler stays open.
+            Dialog answered = CurrentDialog;
             DeativateDialog();
+            if (answered.onYesAnswer != null)
+            {
+                answered.onYesAnswer.Invoke();               
+            }
         }
       
         }else{

@@ -84,6 +84,17 @@ public class EventAndDialogTests
         Assert.Equal(1, yes);
         Assert.False(manager.CanvasHolder.activeSelf);
         Assert.False(manager.IsDialogActive);
+
+        // An answer that starts another dialog on the same manager leaves that dialog shown.
+        var chained = ScriptableObject.CreateInstance<Dialog>();
+        chained.Sentences = new[] { new Sentence { Person = bruno, Text = "Again?" } };
+        chained.onYesAnswer = new Dialog.AnwserEvent();
+        chained.onYesAnswer.AddListener(() => manager.PlayDialogo(dialog));
+        manager.PlayDialogo(chained);
+        Input.PressKey(KeyCode.Return);
+        Engine.Frame();
+        Assert.True(manager.IsDialogActive && manager.CanvasHolder.activeSelf);
+        Assert.Equal(("Hi", dialog), (manager.Text.text, manager.CurrentDialog));
     }
 
     [Fact]
