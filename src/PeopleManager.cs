@@ -118,24 +118,22 @@ public class PeopleManager : MonoBehaviour
             Vector2 clickPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             // Clicking a slot selects its occupant, while clicking an empty slot moves the
             // selected person there.
-            if (Selected)
+            if(Selected && !Selected.IsAlive)
             {
-                if(!Selected.IsAlive)
+                Selected = null;
+                return;
+            }
+            for (int i = 0; i < Slots.Length; i++)
+            {
+                if(Slots[i].Collider.bounds.Contains(clickPos))
                 {
-                    Selected = null;
-                    return;
-                }
-                for (int i = 0; i < Slots.Length; i++)
-                {
-                    if(Slots[i].Collider.bounds.Contains(clickPos))
+                    if(Slots[i].PersonOnSlot)
                     {
-                        if(Slots[i].PersonOnSlot)
-                        {
-                            Selected = Slots[i].PersonOnSlot;
-                            return;
-                        }
-                        Selected.Place(Slots[i]);
+                        Selected = Slots[i].PersonOnSlot;
+                        return;
                     }
+                    if (Selected)
+                        Selected.Place(Slots[i]);
                 }
             }
         }

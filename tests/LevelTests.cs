@@ -123,6 +123,8 @@ public class LevelTests
         Assert.All(people.PeopleList, p => Assert.Same(p, p.CurrentSlot.PersonOnSlot));
         Assert.Equal(ana.CurrentSlot.transform.position, ana.transform.position);
 
+        Click(ana.CurrentSlot);
+        Assert.Same(ana, people.Selected);
         Host.Run("key Alpha2");
         Assert.Same(bruno, people.Selected);
         Assert.Equal(1f, bruno.CircleRenderer.color.a);
