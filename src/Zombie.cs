@@ -32,8 +32,8 @@ public class Zombie : MonoBehaviour
              TimeSinceLastAttack=0;
         }
         if(collision.tag.Equals("Lane")){
-            // If the Lane-tagged collider has no Window component, TargetWindow becomes null.
-            TargetWindow = collision.GetComponent<Window>();
+            // The lane's window is held in its Lane component, as in Start.
+            TargetWindow = collision.GetComponent<Lane>().JanelaDaLinha;
         }
     }
 
@@ -78,9 +78,9 @@ public class Zombie : MonoBehaviour
             if((Vector2.Distance(transform.position, this.TargetWindow.ZombieTarget.position)<0.2f )){
                 TargetWindow = null;
                 // definindo o alvo mais proximo
-                 Person targetPerson = PeopleList[0];
-                float smallest = Vector2.Distance(transform.position, targetPerson.transform.position);
-                 for(int i =1; i< PeopleList.Length; i++){
+                 Person targetPerson = null;
+                float smallest = float.PositiveInfinity;
+                 for(int i =0; i< PeopleList.Length; i++){
                    
                    // Unity's bool conversion skips destroyed survivors as well as dead ones.
                    if(PeopleList[i] && PeopleList[i].IsAlive){

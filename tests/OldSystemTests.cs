@@ -16,6 +16,7 @@ public class OldSystemTests
             var area = lane.gameObject.AddComponent<BoxCollider2D>();
             area.size = new Vector2(24, 2.4f);
             area.isTrigger = true;
+            area.gameObject.tag = "Lane";
         }
         return lanes;
     }
@@ -81,6 +82,13 @@ public class OldSystemTests
         var zombie = Object.Instantiate(OldZombie(2), new Vector3(6, lane.transform.position.y), Quaternion.identity).GetComponent<Zombie>();
         Engine.Frame();
         Assert.Same(window, zombie.TargetWindow);
+        // The first survivor, nearest to this window, dies on the way: the zombie must pass over her.
+        var people = Find<PeopleManager>();
+        var (ana, bruno) = (people.PeopleList[0], people.PeopleList[1]);
+        bruno.Place(people.Slots[0]);
+        ana.Place(people.Slots[4]);
+        Zombie(ana.transform.position + new Vector3(1.5f, 0), 100);
+        FramesUntil(() => !ana);
         FramesUntil(() => window.HP < window.MaxHp);
         float firstHit = Time.time;
         Assert.InRange(zombie.transform.position.x, -2.45f, -2.35f);
@@ -89,10 +97,9 @@ public class OldSystemTests
         FramesUntil(() => zombie.TargetPerson);
         Assert.Null(zombie.TargetWindow);
         Assert.True(Vector2.Distance(zombie.transform.position, window.ZombieTarget.position) < .2f);
-        var nearest = Find<PeopleManager>().PeopleList.OrderBy(p => Vector2.Distance(p.transform.position, zombie.transform.position)).First();
-        Assert.Same(nearest, zombie.TargetPerson);
+        Assert.Same(bruno, zombie.TargetPerson);
         Engine.Frame();
-        var toNearest = (nearest.transform.position - zombie.transform.position).normalized;
+        var toNearest = (bruno.transform.position - zombie.transform.position).normalized;
         Assert.True(Vector2.Distance(toNearest * zombie.Speed, zombie.rb.velocity) < .1f);
     }
 }
