@@ -23,7 +23,8 @@ public class ZombieDamage : MonoBehaviour
     {
 
         // At most one hit per AttackTime seconds while touching a window trigger.
-        if (outsideWindow && TimeSinceLastAttack > AttackTime){
+        // A dying zombie (HP 0) no longer hits.
+        if (HP > 0 && outsideWindow && TimeSinceLastAttack > AttackTime){
             if(TargetWindow){
                 TargetWindow.TakeDamage(AttackDamage);
             }
@@ -35,7 +36,8 @@ public class ZombieDamage : MonoBehaviour
     }
 
     public void TakeDamage(float damageAmount){
-        // Several bullets can hit in one step; a zombie already killed is counted dead only once.
+        // Several bullets can hit in one step, or during the death animation; a zombie already
+        // killed is counted dead only once.
         if(HP <= 0) return;
         HP -= damageAmount;
         if(HP <= 0){
@@ -64,10 +66,12 @@ public class ZombieDamage : MonoBehaviour
 
     /// <summary>
     /// Notifies and freezes immediately, then removes the body two seconds later so the "Kill"
-    /// animation can play.
+    /// animation can play. A zombie already killed is counted dead only once.
     /// </summary>
     internal void PlayDeathAnimation()
     {
+        if(HP <= 0) return;
+        HP = 0;
         creator.DeathNotification();
         move.Freeze();
         animator.SetTrigger("Kill");

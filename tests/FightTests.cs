@@ -30,7 +30,11 @@ public class FightTests
             var lane = waves.Lanes.Single(l => l.JanelaDaLinha == zombie.GetComponent<ZombieMove>().Window);
             Assert.True(lane.SpawnArea.OverlapPoint(zombie.transform.position));
         }
+        // The first kills a survivor, then is shot twice while it plays its death: one death.
         var first = zombies[0].GetComponent<ZombieDamage>();
+        first.transform.position = Find<PeopleManager>().PeopleList[1].transform.position;
+        Engine.Frame();
+        Assert.Contains("Kill", first.animator.triggers);
         first.TakeDamage(1000);
         first.TakeDamage(1000);
         zombies[1].GetComponent<ZombieDamage>().TakeDamage(1000);
@@ -40,6 +44,7 @@ public class FightTests
         Host.Run("wait 0.1");
         Assert.Equal((1, 1), (roundOver, ended));
         Assert.Null(waves.currentWave);
+        Host.Run("wait 2");
 
         (wave.NumberOfZombiesToEnd, wave.TriplesSpawnProbability, wave.DoubleSpawnProbability) = (2, 0, 1);
         waves.StartWave(wave);
