@@ -60,10 +60,10 @@ public class ZombieMove : MonoBehaviour
 
         public void OnPathComplete(Path p)
         {
-            // A failed path leaves both path and the pending flag unchanged.
+            // A failed path leaves path unchanged; either answer ends the wait, so a new path can be asked.
+            awatingForResult = false;
             if (!p.error)
             {
-                awatingForResult = false;
                 path = p;
                 currentWaypoint = 0;
             }
