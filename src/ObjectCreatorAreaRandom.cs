@@ -49,7 +49,7 @@ public class ObjectCreatorAreaRandom : MonoBehaviour
             yield return new WaitForSeconds(randomTime);
         }
         // Sent once per batch, after the final wait.
-        manager.gameObject.GetComponent<AntigoWaveManager>().Subtractsubwave();
+        manager.GetComponent<AntigoWaveManager>().Subtractsubwave();
 
 
     }
