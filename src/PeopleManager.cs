@@ -80,8 +80,7 @@ public class PeopleManager : MonoBehaviour
 
     public void AddToParty(PersonData person)
     {
-        Person newPersonPrefab = SpawnPerson(person);
-        PeopleList.Add(newPersonPrefab);
+        PeopleList.Add(SpawnPerson(person));
         // The portraits are rebuilt so the new member appears.
         portraitManager.Reset();
     }
