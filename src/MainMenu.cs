@@ -17,7 +17,7 @@ public class MainMenu : MonoBehaviour
     AudioSource audio;
     public GameObject[] menuButtons;
     private bool clicked = false;
-    private float tmpA = 1f;
+    private float houseAlpha = 1f;
     // Start is called before the first frame update
     void Start()
     {
@@ -71,9 +71,9 @@ public class MainMenu : MonoBehaviour
     public void MoveHouseImage()
     {
         // Fades out by 0.05 per frame, so the image is fully hidden after about 20 frames.
-        if (tmpA >= 0f) {
-            houseNormal.gameObject.GetComponent<Image>().color = new Color(1f, 1f, 1f, tmpA);
-            tmpA -=0.05f;
+        if (houseAlpha >= 0f) {
+            houseNormal.gameObject.GetComponent<Image>().color = new Color(1f, 1f, 1f, houseAlpha);
+            houseAlpha -=0.05f;
         }
     }
 
