@@ -62,15 +62,15 @@ public class WaveManager : MonoBehaviour
         if (timeSinceLastSpawn > nextSpawn)
         {
             int NumberOfSpawns = 1;
-            float tmp = Random.value;
+            float roll = Random.value;
 
             // Both checks use one roll, so the double chance is effectively Double minus Triple;
             // with 0.1 and 0.3, a double happens 20% of the time.
-            if (tmp < currentWave.TriplesSpawnProbability)
+            if (roll < currentWave.TriplesSpawnProbability)
             {
                 NumberOfSpawns = 3;
             }
-            else if (tmp < currentWave.DoubleSpawnProbability)
+            else if (roll < currentWave.DoubleSpawnProbability)
             {
                 NumberOfSpawns = 2;
             }
