@@ -141,10 +141,10 @@ public class Person : MonoBehaviour
             Target = CurrentSlot.Lane.HitObject;
             if(Target)
             {
-                Vector3 diference = Target.transform.position - transform.position;
+                Vector3 difference = Target.transform.position - transform.position;
                 // Atan2 gives the heading to the target, so the facing points local right at it.
-                float AngleConvertion = (Mathf.Atan2(diference.y, diference.x) * Mathf.Rad2Deg);
-                transform.rotation = Quaternion.AngleAxis(AngleConvertion, Vector3.forward);
+                float rotationZ = Mathf.Atan2(difference.y, difference.x) * Mathf.Rad2Deg;
+                transform.rotation = Quaternion.AngleAxis(rotationZ, Vector3.forward);
             }
         }
     }
